@@ -163,10 +163,11 @@ public class PlayerMoveScript : MonoBehaviour {
 
 	   if(GameInfo.dungeon_back)
 	   {
-       	   // While coming back from the dungeon the player is held at a fixed spot until z passes
-       	   // -45; below -50 the whole frame is skipped, including input and death handling.
+       	   // While coming back from the dungeon the player is set down at a fixed spot, and the flag
+       	   // clears once z is within -50..-45, as the spot's is; below -50 the whole frame is skipped,
+       	   // including input and death handling.
        	   if(transform.position.z <  -50) return;
-       	   if(transform.position.z >  -45) GameInfo.dungeon_back = false;
+       	   if(transform.position.z <  -45) GameInfo.dungeon_back = false;
            float t1 = 7.8f;
            Vector3 t2 = transform.position;
            t2.x = t1;
