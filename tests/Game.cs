@@ -43,10 +43,10 @@ static class Game {
 		return GameObject.Find(name).transform;
 	}
 
-	// Puts an object at a place, and the other monsters far away where they do not meddle.
+	// Sends the monsters but these far below, where they do not meddle.
 	public static void Only(params string[] names) {
 		string[] monsters = { "Werewolf_H_anims_split", "Barbarian", "UndeadKnight", "Lizardman", "Zombie", "Muktar", "Ghoul", "Soldier", "Eye", "heal_golem", "heal_golem2", "heal_golem3", "heal_golem4", "Dasher" };
 		foreach(string m in monsters)
-			if(Array.IndexOf(names, m) < 0) Engine.objects.Remove(GameObject.Find(m));
+			if(Array.IndexOf(names, m) < 0) At(m).position += new Vector3(0, -1000, 0);
 	}
 }
