@@ -6,8 +6,8 @@ public class HeroTests {
 	static readonly int[] heroes = { 0, 1 };
 
 	static string Name(int hero) { return hero == 0 ? "adventurer" : "femaleWarrior"; }
-	static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
-	static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
+	public static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
+	public static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
 	static bool Protecting { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.protecting : PlayerMoveScript_female.protecting; } }
 	static bool Attacking { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.attacking : PlayerMoveScript_female.attacking; } }
 

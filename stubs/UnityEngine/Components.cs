@@ -117,7 +117,7 @@ namespace UnityEngine
                 if (!s.enabled) continue;
                 s.time += deltaTime;
                 WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-                if (s.time < s.length) continue;
+                if (s.time < s.length - 1e-4f) continue;
                 if (mode == WrapMode.Loop) s.time -= s.length;
                 else Stop(s.name);
             }
