@@ -111,4 +111,43 @@ public class BossTests {
 		Assert.True(GameInfo.score >= 3000);
 		Assert.Equal("EndingScene", Application.loadedLevelName);
 	}
+
+	static float CameraTrail() {
+		Vector3 d = Game.At("Main Camera").position - Game.At("adventurer").position;
+		return Mathf.Sqrt(d.x * d.x + d.z * d.z);
+	}
+
+	[Fact]
+	public void Stage3LizardmanBreathesFireFightsFallsAndMovesTheStageOn() {
+		Game.Start();
+		GameInfo.stage = 3;
+		Reload("Lizardman");
+		Game.Run(40);
+		Assert.Equal(1, CameraTrail(), 2);
+		GameObject me = Facing("Lizardman");
+		me.transform.position -= new Vector3(0, 0, 3.5f);
+		Game.Run(1);
+		Assert.Equal(2, CameraTrail(), 2);
+
+		// A hero with no power makes it roar and breathe; the flame comes down onto the hero.
+		PlayerMoveScript.power = 0;
+		Game.Run(1, "right shift");
+		PlayerMoveScript.power = 100;
+		Game.Run(100, "right shift");
+		Assert.Equal(100, PlayerMoveScript.power);
+		Assert.True(Game.At("Fire2_Liz").position.y < 0);
+		PlayerMoveScript.power = 0;
+		Game.Run(1);
+		PlayerMoveScript.power = 100;
+		// One a frame while the flame is near: not all 30 frames.
+		Game.Run(30);
+		Assert.InRange(PlayerMoveScript.power, 71, 95);
+
+		lizardman_move.power = 0;
+		Game.Run(249);
+		Assert.Equal(3, GameInfo.stage);
+		Game.Run(1);
+		Assert.Equal(4, GameInfo.stage);
+		Assert.Equal("Field", Application.loadedLevelName);
+	}
 }
