@@ -47,6 +47,8 @@ public class BossTests {
 			Game.Start(hero: hero);
 			Game.Only(Beast);
 			Facing(Beast, hero);
+			// In the Dungeon the next stage loads the Dungeon again.
+			GameInfo.scene = hero;
 			beast_move.power = 4;
 			for(int i = 0; i < 100 && beast_move.power > 0; i++) Game.Run(1, "space");
 			Assert.Equal(0, beast_move.power);
@@ -60,7 +62,7 @@ public class BossTests {
 			Assert.Equal(score + 1500, GameInfo.score);
 			Assert.Equal(health + 10, HeroTests.Health);
 			Assert.Equal(2, GameInfo.stage);
-			Assert.Equal("Field", Application.loadedLevelName);
+			Assert.Equal(hero == 0 ? "Field" : "Dungeon", Application.loadedLevelName);
 		}
 	}
 

@@ -9,8 +9,8 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        // The object leaves at the end of the frame, as in Unity.
-        public static void Destroy(Object obj) { Engine.destroyed.Add((GameObject)(obj is Component c ? c.gameObject : obj)); }
+        // A game object leaves at the end of the frame, as in Unity.
+        public static void Destroy(Object obj) { Engine.destroyed.Add((GameObject)obj); }
 
         public override string ToString() { return name; }
     }

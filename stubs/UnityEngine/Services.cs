@@ -28,14 +28,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 960;
-        public static int height { get; private set; } = 640;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        public static int width { get { return 960; } }
+        public static int height { get { return 640; } }
     }
 
     public static class SystemInfo
