@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         // A game object leaves at the end of the frame, as in Unity.
         public static void Destroy(Object obj) { Engine.destroyed.Add((GameObject)obj); }
@@ -64,8 +64,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
