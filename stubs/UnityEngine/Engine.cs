@@ -101,8 +101,9 @@ namespace UnityEngine
             foreach (Rigidbody body in objects.SelectMany(o => o.components.OfType<Rigidbody>()))
                 body.transform.position += body.velocity * Time.deltaTime;
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            foreach (Collider trigger in Colliders().Where(c => c.isTrigger).ToArray())
-                foreach (Collider other in Colliders().ToArray())
+            Collider[] colliders = Colliders().ToArray();
+            foreach (Collider trigger in colliders.Where(c => c.isTrigger))
+                foreach (Collider other in colliders)
                     if (other.gameObject != trigger.gameObject && (trigger.transform.position - other.transform.position).magnitude < trigger.radius + other.radius)
                     {
                         now.Add((trigger, other));
