@@ -25,8 +25,8 @@ public class BossTests {
 
 			GameObject me = GameObject.Find(hero == 0 ? "adventurer" : "femaleWarrior");
 			me.transform.position = Game.At(Beast).position + new Vector3(0, 0, 2);
-			for(int i = 0; i < 60 && HeroTests.Power == 100; i++) Game.Run(1);
-			Assert.InRange(HeroTests.Power, 81, 90);
+			for(int i = 0; i < 60 && Game.Power == 100; i++) Game.Run(1);
+			Assert.InRange(Game.Power, 81, 90);
 			Assert.Contains("attackSound", Engine.sounds);
 			Game.Run(1);
 			Assert.True(me.GetComponent<ParticleEmitter>().emit);
@@ -54,13 +54,13 @@ public class BossTests {
 			Assert.Equal(0, beast_move.power);
 			Assert.True(GameInfo.score > 0);
 			Assert.True(GameObject.Find(Beast).GetComponent<Animation>().IsPlaying("Death"));
-			int score = GameInfo.score, health = HeroTests.Health;
+			int score = GameInfo.score, health = Game.Health;
 			Game.Run(198);
 			Assert.Equal(1, GameInfo.stage);
 			Game.Run(1);
 			Assert.Equal(100, beast_move.power);
 			Assert.Equal(score + 1500, GameInfo.score);
-			Assert.Equal(health + 10, HeroTests.Health);
+			Assert.Equal(health + 10, Game.Health);
 			Assert.Equal(2, GameInfo.stage);
 			Assert.Equal(hero == 0 ? "Field" : "Dungeon", Application.loadedLevelName);
 		}

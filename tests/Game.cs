@@ -39,6 +39,10 @@ static class Game {
 		for(int i = 0; i < frames; i++) Engine.Frame();
 	}
 
+	// The chosen hero's power and health.
+	public static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
+	public static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
+
 	public static Transform At(string name) {
 		return GameObject.Find(name).transform;
 	}

@@ -6,8 +6,6 @@ public class HeroTests {
 	static readonly int[] heroes = { 0, 1 };
 
 	static string Name(int hero) { return hero == 0 ? "adventurer" : "femaleWarrior"; }
-	public static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
-	public static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
 	static bool Protecting { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.protecting : PlayerMoveScript_female.protecting; } }
 	static bool Attacking { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.attacking : PlayerMoveScript_female.attacking; } }
 
@@ -80,10 +78,10 @@ public class HeroTests {
 			Assert.InRange(me.transform.eulerAngles.y, 300f, 359f);
 
 			GameInfo.has_scroll = true;
-			int health = Health;
+			int health = Game.Health;
 			Tap(60, 500);
 			Assert.True(FireOn(me));
-			Assert.Equal(health - 10, Health);
+			Assert.Equal(health - 10, Game.Health);
 			Tap(900, 500);
 			Assert.True(Protecting);
 			Tap(900, 360);
@@ -99,10 +97,10 @@ public class HeroTests {
 			Game.Start(hero: hero);
 			GameObject me = GameObject.Find(Name(hero));
 			GameInfo.has_scroll = true;
-			int health = Health;
+			int health = Game.Health;
 			Tap(60, 500, mouse: true);
 			Assert.True(FireOn(me));
-			Assert.Equal(health, Health);
+			Assert.Equal(health, Game.Health);
 			// The adventurer's strike pad sits higher under the mouse than under a touch.
 			Tap(900, hero == 0 ? 420 : 360, mouse: true);
 			Assert.True(Attacking);
@@ -133,7 +131,7 @@ public class HeroTests {
 			Game.At("Werewolf_H_anims_split").position = new Vector3(0, 0, 17);
 			Game.Run(1, "left shift");
 			Assert.True(FireOn(me));
-			Assert.Equal(40, Health);
+			Assert.Equal(40, Game.Health);
 			Game.Run(12);
 			Assert.True(Game.At("Fire1").position.z > 20);
 			Assert.True(beast_move.power < 100);
@@ -153,9 +151,9 @@ public class HeroTests {
 			me.transform.position = new Vector3(0, 0, 2.5f);
 			Game.Run(1);
 			// 10 from the potion's trigger, 1 from standing by it.
-			Assert.Equal(61, Power);
+			Assert.Equal(61, Game.Power);
 			Game.Run(38);
-			Assert.Equal(99, Power);
+			Assert.Equal(99, Game.Power);
 			Assert.Equal(0, Game.At("Potion_Red").position.y);
 			Game.Run(1);
 			Assert.Equal(-5, Game.At("Potion_Red").position.y);
@@ -163,13 +161,13 @@ public class HeroTests {
 
 			me.transform.position = new Vector3(0, 0, 5);
 			Game.Run(50);
-			Assert.Equal(100, Health);
+			Assert.Equal(100, Game.Health);
 			Assert.Equal(-5, Game.At("Potion_Blue").position.y);
 
 			SetPower(50, 50);
 			me.transform.position = new Vector3(81.2f, 0, 72.4f);
 			Game.Run(10);
-			Assert.Equal(60, Power);
+			Assert.Equal(60, Game.Power);
 		}
 	}
 
@@ -183,9 +181,9 @@ public class HeroTests {
 		Assert.Contains("RedTexture", Engine.drawn);
 		Assert.Equal(50, GameObject.Find("blob_" + me.name).GetComponent<Projector>().nearClipPlane);
 		Game.Run(146);
-		Assert.NotEqual(100, Power);
+		Assert.NotEqual(100, Game.Power);
 		Game.Run(1);
-		Assert.Equal(100, Power);
+		Assert.Equal(100, Game.Power);
 	}
 
 	[Fact]
