@@ -22,12 +22,12 @@ public class HeroTests {
 		return GameInfo.char_sel == 0 ? hero.GetComponent<PlayerMoveScript>().fire_on : hero.GetComponent<PlayerMoveScript_female>().fire_on;
 	}
 
-	// One touch (or mouse press) that starts after a frame with none, held for some frames.
+	// One touch right after the one before (a mouse press after a frame with none), held for some frames.
 	static void Tap(float x, float y, int frames = 1, bool mouse = false) {
 		Input.touchPoints.Clear();
 		Input.mouseHeld = false;
-		Game.Run(1);
 		if(mouse) {
+			Game.Run(1);
 			Input.mouseHeld = true;
 			Input.mousePosition = new Vector3(x, y, 0);
 		}

@@ -58,7 +58,7 @@ namespace UnityEngine
         static readonly string[] names = { "", "space", "escape", "left shift", "right shift", "up", "down", "left", "right" };
         static readonly HashSet<string> was = new HashSet<string>();
         static bool mouseWas;
-        static int touchesWere;
+        static readonly List<Vector2> touchesWere = new List<Vector2>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         // What the host holds down for the coming frames: keys by Unity's names, mouse button 0 and touches.
@@ -111,7 +111,7 @@ namespace UnityEngine
             keysUp.Clear();
             keysDown.AddRange(heldKeys.Where(k => !was.Contains(k)));
             keysUp.AddRange(was.Where(k => !heldKeys.Contains(k)));
-            touches = touchPoints.Select((p, i) => new Touch { fingerId = i, position = p, phase = i < touchesWere ? TouchPhase.Stationary : TouchPhase.Began }).ToArray();
+            touches = touchPoints.Select((p, i) => new Touch { fingerId = i, position = p, phase = touchesWere.Contains(p) ? TouchPhase.Stationary : TouchPhase.Began }).ToArray();
             foreach (string axis in new[] { "Horizontal", "Vertical" })
             {
                 float raw = GetAxisRaw(axis), v = GetAxis(axis), step = 3 * Time.deltaTime;
@@ -125,7 +125,8 @@ namespace UnityEngine
             was.Clear();
             was.UnionWith(heldKeys);
             mouseWas = mouseHeld;
-            touchesWere = touchPoints.Count;
+            touchesWere.Clear();
+            touchesWere.AddRange(touchPoints);
         }
     }
 
