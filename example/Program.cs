@@ -71,9 +71,13 @@ public static class Program {
 		return Engine.quit || level != null && level != "Field" && level != "Dungeon";
 	}
 
-	static string HeroName() {
+	public static string HeroName() {
 		return GameInfo.char_sel == 0 ? "adventurer" : "femaleWarrior";
 	}
+
+	// The chosen hero's power and health.
+	public static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
+	public static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
 
 	// One line: frame, level, stage, score, the hero, what was drawn and the sounds started since
 	// the last line.
@@ -81,10 +85,8 @@ public static class Program {
 		GameObject hero = GameObject.Find(HeroName());
 		string heroText = "no hero";
 		if(hero != null) {
-			int power = GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power;
-			int health = GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health;
 			IEnumerable<string> playing = hero.GetComponent<Animation>().Cast<AnimationState>().Where(s => s.enabled).Select(s => s.name);
-			heroText = HeroName() + " power " + power + " health " + health + " at " + hero.transform.position
+			heroText = HeroName() + " power " + Power + " health " + Health + " at " + hero.transform.position
 				+ " anim " + (playing.Any() ? string.Join("+", playing) : "-");
 		}
 		string text = "frame " + Time.frameCount + " | " + (Application.loadedLevelName ?? "Field") + " stage " + GameInfo.stage + " | score " + GameInfo.score

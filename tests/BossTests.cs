@@ -23,10 +23,10 @@ public class BossTests {
 			Assert.True(Played(Beast, "Roar", 600));
 			Assert.NotEqual(start, Game.At(Beast).position);
 
-			GameObject me = GameObject.Find(hero == 0 ? "adventurer" : "femaleWarrior");
+			GameObject me = Game.Hero;
 			me.transform.position = Game.At(Beast).position + new Vector3(0, 0, 2);
-			for(int i = 0; i < 60 && Game.Power == 100; i++) Game.Run(1);
-			Assert.InRange(Game.Power, 81, 90);
+			for(int i = 0; i < 60 && Program.Power == 100; i++) Game.Run(1);
+			Assert.InRange(Program.Power, 81, 90);
 			Assert.Contains("attackSound", Engine.sounds);
 			Game.Run(1);
 			Assert.True(me.GetComponent<ParticleEmitter>().emit);
@@ -34,8 +34,8 @@ public class BossTests {
 	}
 
 	// The hero in front of the boss, facing it.
-	static GameObject Facing(string boss, int hero = 0) {
-		GameObject me = GameObject.Find(hero == 0 ? "adventurer" : "femaleWarrior");
+	static GameObject Facing(string boss) {
+		GameObject me = Game.Hero;
 		me.transform.position = Game.At(boss).position - new Vector3(0, 0, 1.5f);
 		me.transform.rotation = Quaternion.identity;
 		return me;
@@ -46,7 +46,7 @@ public class BossTests {
 		foreach(int hero in new[] { 0, 1 }) {
 			Game.Start(hero: hero);
 			Game.Only(Beast);
-			Facing(Beast, hero);
+			Facing(Beast);
 			// In the Dungeon the next stage loads the Dungeon again.
 			GameInfo.scene = hero;
 			beast_move.power = 4;
@@ -54,13 +54,13 @@ public class BossTests {
 			Assert.Equal(0, beast_move.power);
 			Assert.True(GameInfo.score > 0);
 			Assert.True(GameObject.Find(Beast).GetComponent<Animation>().IsPlaying("Death"));
-			int score = GameInfo.score, health = Game.Health;
+			int score = GameInfo.score, health = Program.Health;
 			Game.Run(198);
 			Assert.Equal(1, GameInfo.stage);
 			Game.Run(1);
 			Assert.Equal(100, beast_move.power);
 			Assert.Equal(score + 1500, GameInfo.score);
-			Assert.Equal(health + 10, Game.Health);
+			Assert.Equal(health + 10, Program.Health);
 			Assert.Equal(2, GameInfo.stage);
 			Assert.Equal(hero == 0 ? "Field" : "Dungeon", Application.loadedLevelName);
 		}

@@ -17,7 +17,7 @@ public class CameraTests {
 		foreach(int hero in new[] { 0, 1 }) {
 			Game.Start(hero: hero);
 			Game.Only();
-			Transform me = Game.At(hero == 0 ? "adventurer" : "femaleWarrior");
+			Transform me = Game.Hero.transform;
 			Game.Run(10, "up");
 			Assert.Equal(8, Cam().position.y);
 			Assert.Equal(1, Trail(me), 2);

@@ -39,9 +39,8 @@ static class Game {
 		for(int i = 0; i < frames; i++) Engine.Frame();
 	}
 
-	// The chosen hero's power and health.
-	public static int Power { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.power : PlayerMoveScript_female.power; } }
-	public static int Health { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.health : PlayerMoveScript_female.health; } }
+	// The chosen hero, as the example names it.
+	public static GameObject Hero { get { return GameObject.Find(Program.HeroName()); } }
 
 	public static Transform At(string name) {
 		return GameObject.Find(name).transform;

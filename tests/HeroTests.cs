@@ -5,7 +5,6 @@ using Xunit;
 public class HeroTests {
 	static readonly int[] heroes = { 0, 1 };
 
-	static string Name(int hero) { return hero == 0 ? "adventurer" : "femaleWarrior"; }
 	static bool Protecting { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.protecting : PlayerMoveScript_female.protecting; } }
 	static bool Attacking { get { return GameInfo.char_sel == 0 ? PlayerMoveScript.attacking : PlayerMoveScript_female.attacking; } }
 
@@ -41,7 +40,7 @@ public class HeroTests {
 	public void DesktopKeysWalkTurnStrikeBlockAndQuit() {
 		foreach(int hero in heroes) {
 			Game.Start(hero: hero);
-			GameObject me = GameObject.Find(Name(hero));
+			GameObject me = Game.Hero;
 			Animation anim = me.GetComponent<Animation>();
 			Game.Run(30, "up");
 			Assert.True(me.transform.position.z > 0.5f);
@@ -68,7 +67,7 @@ public class HeroTests {
 	public void TouchPadsWalkTurnCastBlockStrikeAndLeave() {
 		foreach(int hero in heroes) {
 			Game.Start(desktop: false, hero: hero);
-			GameObject me = GameObject.Find(Name(hero));
+			GameObject me = Game.Hero;
 			Tap(60, 400, 20);
 			float z = me.transform.position.z;
 			Assert.True(z > 1);
@@ -78,10 +77,10 @@ public class HeroTests {
 			Assert.InRange(me.transform.eulerAngles.y, 300f, 359f);
 
 			GameInfo.has_scroll = true;
-			int health = Game.Health;
+			int health = Program.Health;
 			Tap(60, 500);
 			Assert.True(FireOn(me));
-			Assert.Equal(health - 10, Game.Health);
+			Assert.Equal(health - 10, Program.Health);
 			Tap(900, 500);
 			Assert.True(Protecting);
 			Tap(900, 360);
@@ -95,12 +94,12 @@ public class HeroTests {
 	public void OnTheDesktopTheMouseWorksTheRightPads() {
 		foreach(int hero in heroes) {
 			Game.Start(hero: hero);
-			GameObject me = GameObject.Find(Name(hero));
+			GameObject me = Game.Hero;
 			GameInfo.has_scroll = true;
-			int health = Game.Health;
+			int health = Program.Health;
 			Tap(60, 500, mouse: true);
 			Assert.True(FireOn(me));
-			Assert.Equal(health, Game.Health);
+			Assert.Equal(health, Program.Health);
 			// The adventurer's strike pad sits higher under the mouse than under a touch.
 			Tap(900, hero == 0 ? 420 : 360, mouse: true);
 			Assert.True(Attacking);
@@ -113,7 +112,7 @@ public class HeroTests {
 	public void TheScrollGrantsFireThatCostsHealthAndHurtsWhatItPasses() {
 		foreach(int hero in heroes) {
 			Game.Start(hero: hero);
-			GameObject me = GameObject.Find(Name(hero));
+			GameObject me = Game.Hero;
 			me.transform.position = new Vector3(0, 0, 7);
 			Game.Run(1);
 			Assert.True(GameInfo.has_scroll);
@@ -131,7 +130,7 @@ public class HeroTests {
 			Game.At("Werewolf_H_anims_split").position = new Vector3(0, 0, 17);
 			Game.Run(1, "left shift");
 			Assert.True(FireOn(me));
-			Assert.Equal(40, Game.Health);
+			Assert.Equal(40, Program.Health);
 			Game.Run(12);
 			Assert.True(Game.At("Fire1").position.z > 20);
 			Assert.True(beast_move.power < 100);
@@ -146,14 +145,14 @@ public class HeroTests {
 		foreach(int hero in heroes) {
 			Game.Start(hero: hero);
 			Game.Only();
-			GameObject me = GameObject.Find(Name(hero));
+			GameObject me = Game.Hero;
 			SetPower(50, 50);
 			me.transform.position = new Vector3(0, 0, 2.5f);
 			Game.Run(1);
 			// 10 from the potion's trigger, 1 from standing by it.
-			Assert.Equal(61, Game.Power);
+			Assert.Equal(61, Program.Power);
 			Game.Run(38);
-			Assert.Equal(99, Game.Power);
+			Assert.Equal(99, Program.Power);
 			Assert.Equal(0, Game.At("Potion_Red").position.y);
 			Game.Run(1);
 			Assert.Equal(-5, Game.At("Potion_Red").position.y);
@@ -161,13 +160,13 @@ public class HeroTests {
 
 			me.transform.position = new Vector3(0, 0, 5);
 			Game.Run(50);
-			Assert.Equal(100, Game.Health);
+			Assert.Equal(100, Program.Health);
 			Assert.Equal(-5, Game.At("Potion_Blue").position.y);
 
 			SetPower(50, 50);
 			me.transform.position = new Vector3(81.2f, 0, 72.4f);
 			Game.Run(10);
-			Assert.Equal(60, Game.Power);
+			Assert.Equal(60, Program.Power);
 		}
 	}
 
@@ -181,9 +180,9 @@ public class HeroTests {
 		Assert.Contains("RedTexture", Engine.drawn);
 		Assert.Equal(50, GameObject.Find("blob_" + me.name).GetComponent<Projector>().nearClipPlane);
 		Game.Run(146);
-		Assert.NotEqual(100, Game.Power);
+		Assert.NotEqual(100, Program.Power);
 		Game.Run(1);
-		Assert.Equal(100, Game.Power);
+		Assert.Equal(100, Program.Power);
 	}
 
 	[Fact]

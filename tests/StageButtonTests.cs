@@ -17,23 +17,22 @@ public class StageButtonTests {
 	[Fact]
 	public void TheButtonTakesTheHeroToTheDungeonAndBackToTheDoorWhereItWalksOn() {
 		foreach(int hero in new[] { 0, 1 }) {
-			string name = hero == 0 ? "adventurer" : "femaleWarrior";
 			Game.Start(hero: hero);
 			Game.Only();
 			Assert.True(Sun());
-			Press(GameObject.Find(name));
+			Press(Game.Hero);
 			Assert.Equal("Dungeon", Application.loadedLevelName);
 			Assert.Equal(1, GameInfo.scene);
 			Assert.False(Sun());
 
 			Game.Only();
-			Press(GameObject.Find(name));
+			Press(Game.Hero);
 			Assert.Equal("Field", Application.loadedLevelName);
 			Assert.True(GameInfo.dungeon_back);
 			Assert.True(Sun());
 
 			Game.Only();
-			Transform me = Game.At(name);
+			Transform me = Game.Hero.transform;
 			Game.Run(1);
 			Assert.Equal(new Vector2(7.8f, -48.6f), new Vector2(me.position.x, me.position.z));
 			Game.Run(1);
