@@ -153,12 +153,15 @@ public class PlayerMoveScript : MonoBehaviour {
         }
 
        GameInfo.stage_loading = false;
-       // The action flags are cleared each frame, so an attack or block lasts only while its key,
-       // button or touch keeps setting them again in this same Update.
-       attack = false;
-       attacking = false;
-       protecting = false;
-       protect = false;
+       // The action flags are cleared on a frame with no key or button held. The keys set them in
+       // OnGUI, which runs after Update, so they are kept while one is held.
+       if(!Input.anyKey)
+       {
+         attack = false;
+         attacking = false;
+         protecting = false;
+         protect = false;
+       }
        
 
 	   if(GameInfo.dungeon_back)
@@ -259,14 +262,17 @@ public class PlayerMoveScript : MonoBehaviour {
 
 	   	  	if(!(touch.x <= 10) && !(touch.x >= 110) && !(touch.y <= h-120 - h_delta*2) && !(touch.y >= h-40 - h_delta*2))
 	 	  	{
-                // Unlike the left shift key and the touch button, this mouse button casts without
-                // the health cost.
+                // As with the left shift key and the touch button, casting costs 10 health.
                 if(GameInfo.has_scroll && !fire_on)
                 {
                   fire_pos = transform.position;
                   fire_pos.y = 0.5f;
                   fire_forward = transform.forward;
-                  fire_on = true;
+                  if(health > 10)
+                  {
+                    fire_on = true;
+                    health -= 10;
+                  }
                 }  
 	 	  	}else
 	   	  	if(!(touch.x <= w - 110) && !(touch.x >= w-10) && !(touch.y <= h-120 - h_delta*2) && !(touch.y >= h-40 - h_delta*2))
@@ -406,11 +412,10 @@ public class PlayerMoveScript : MonoBehaviour {
        if(speed < 0) speed = 0;
 
 
-       // On desktop the keyboard axes overwrite any rot and spd taken from the mouse pads above,
-       // so the left pads only steer on touch devices.
-       if(DesktopOS && !die) rot = Input.GetAxis("Horizontal") * rotatationSpeed;
+       // On desktop the keyboard axes add to any rot and spd taken from the mouse pads above.
+       if(DesktopOS && !die) rot += Input.GetAxis("Horizontal") * rotatationSpeed;
        transform.Rotate(0, rot * Time.deltaTime, 0);
-       if(DesktopOS) spd = Input.GetAxis("Vertical") * speed;
+       if(DesktopOS && !die) spd += Input.GetAxis("Vertical") * speed;
 
 
        CharacterController controller = GetComponent(typeof(CharacterController)) as CharacterController;

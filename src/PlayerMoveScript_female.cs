@@ -175,12 +175,15 @@ public class PlayerMoveScript_female : MonoBehaviour {
             pos.y = pos_y;
             transform.position = pos;
         } else {
-            // The action flags start each frame cleared; input below sets them again.
+            // The action flags start cleared on a frame with no key or button held. The keys set
+            // them in OnGUI, which runs after Update, so they are kept while one is held.
             GameInfo.stage_loading = false;
-            attack = false;
-            attacking = false;
-            protecting = false;
-            protect = false;
+            if(!Input.anyKey) {
+                attack = false;
+                attacking = false;
+                protecting = false;
+                protect = false;
+            }
             if(GameInfo.dungeon_back) {
                 // While dungeon_back is set, the body is pinned at (7.8, 2.2, -48.6). That z lies
                 // inside -50..-45, so the flag clears on the next frame's check.
@@ -274,7 +277,10 @@ public class PlayerMoveScript_female : MonoBehaviour {
                                 fire_pos = transform.position;
                                 fire_pos.y = 0.5f;
                                 fire_forward = transform.forward;
-                                fire_on = true;
+                                if(health > 10) {
+                                    fire_on = true;
+                                    health -= 10;
+                                }
                             }
                         }else if(pos.x > screenwidth - 110 && pos.x < screenwidth - 10 && pos.y > screenheight - 130 - h_delta * 2 && pos.y < screenheight - 50 - h_delta * 2){
                             attack_mode = 4;
@@ -380,13 +386,13 @@ public class PlayerMoveScript_female : MonoBehaviour {
             speed = speed - 0.1f;                            // 惰性を強める
             if (speed < 0) speed = 0;                        // 逆に進まないように
             
-            if(DesktopOS && !die) mx = Input.GetAxis("Horizontal") * rotatationSpeed;
+            if(DesktopOS && !die) mx += Input.GetAxis("Horizontal") * rotatationSpeed;
 
             transform.Rotate(0, mx * Time.deltaTime, 0);     // 左右回転
             
             // speed here still holds the previous frame's value, because the arrow-key check below
             // sets it later in the frame.
-            if(DesktopOS) my = Input.GetAxis("Vertical") * speed;
+            if(DesktopOS && !die) my += Input.GetAxis("Vertical") * speed;
             CharacterController controller = (CharacterController)GetComponent(typeof(CharacterController));//コンポーネント呼び出し
             Vector3 forwardDir = transform.TransformDirection(Vector3.forward);
 

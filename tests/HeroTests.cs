@@ -51,11 +51,17 @@ public class HeroTests {
 			Game.Run(20, "left");
 			Assert.InRange(me.transform.eulerAngles.y, 270f, 359f);
 
-			Game.Run(1, "x");
-			Game.Run(1, "space");
+			// A letter key strikes on its own, as the frame after it reads what OnGUI set.
+			Game.Run(2, "x");
 			Assert.True(anim.IsPlaying("swordStrike1"));
 			Assert.Equal(1, anim["swordStrike1"].layer);
 			Assert.True(Attacking);
+			Game.Run(60);
+			Game.Run(1, "space");
+			Assert.True(anim.IsPlaying("swordStrike1"));
+			Game.Run(2, "b");
+			Assert.True(Protecting);
+			Game.Run(1);
 			Game.Run(1, "right shift");
 			Assert.True(Protecting);
 			Game.Run(1, "escape");
@@ -91,15 +97,20 @@ public class HeroTests {
 	}
 
 	[Fact]
-	public void OnTheDesktopTheMouseWorksTheRightPads() {
+	public void OnTheDesktopTheMouseWorksThePads() {
 		foreach(int hero in heroes) {
 			Game.Start(hero: hero);
 			GameObject me = Game.Hero;
+			Tap(60, 400, 20, mouse: true);
+			Assert.True(me.transform.position.z > 1);
+			Tap(20, 360, 10, mouse: true);
+			Assert.InRange(me.transform.eulerAngles.y, 300f, 359f);
+
 			GameInfo.has_scroll = true;
 			int health = Program.Health;
 			Tap(60, 500, mouse: true);
 			Assert.True(FireOn(me));
-			Assert.Equal(health, Program.Health);
+			Assert.Equal(health - 10, Program.Health);
 			// The adventurer's strike pad sits higher under the mouse than under a touch.
 			Tap(900, hero == 0 ? 420 : 360, mouse: true);
 			Assert.True(Attacking);

@@ -81,6 +81,7 @@ namespace UnityEngine
             return KeyCode.None;
         }
 
+        public static bool anyKey { get { return heldKeys.Count > 0 || mouseHeld; } }
         public static bool GetKey(string name) { return heldKeys.Contains(name); }
         public static bool GetKey(KeyCode key) { return GetKey(NameOf(key)); }
         public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
