@@ -130,7 +130,6 @@ public class muktar_move : MonoBehaviour
 			
 				animation.CrossFade( "fall" );
 				dead				= true;
-				dead_count			= 0;
 				
 				proj				= (Projector)blob.GetComponent( typeof( Projector ) );
 				// With the near plane at 50, nothing closer is projected, so the blob shadow
@@ -138,6 +137,8 @@ public class muktar_move : MonoBehaviour
 				proj.nearClipPlane		= 50;
 			}
 		}
+		else
+			sparkEmitter.emit	= false;
 		
 		if ( dead_count > 0 )
 		{

@@ -56,6 +56,7 @@ public class soldier_move : MonoBehaviour {
 			if ( stop_time == 0 )
 			{
 				animation.CrossFade( "run" );
+				stop		= false;
 			}
 		}
 		

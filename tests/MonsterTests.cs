@@ -49,10 +49,11 @@ public class MonsterTests {
 		Assert.Contains("roarSound", Engine.sounds);
 		Assert.Equal(50, GameObject.Find("blob_Muktar").GetComponent<Projector>().nearClipPlane);
 
-		// Struck once more on the ground, it gets up 300 frames after that.
-		Close("Muktar", 1, 1, "space");
+		// Left on the ground, its sparks stop and it gets up 300 counts after its first hit.
+		Game.Run(2);
+		Assert.False(muktar.GetComponent<ParticleEmitter>().emit);
 		for(frames = 0; frames < 400 && muktar.dead; frames++) Game.Run(1);
-		Assert.InRange(frames, 295, 300);
+		Assert.InRange(frames, 270, 275);
 		Assert.Equal(0.1f, GameObject.Find("blob_Muktar").GetComponent<Projector>().nearClipPlane);
 	}
 
@@ -83,6 +84,7 @@ public class MonsterTests {
 		Assert.Equal(1f / 60, Vector3.Distance(before, soldier.transform.position), 3);
 		for(int i = 0; i < 300 && soldier.stop_time > 0; i++) Game.Run(1);
 		Assert.True(soldier.GetComponent<Animation>().IsPlaying("run"));
+		Assert.False(soldier.stop);
 		Assert.True(Vector3.Distance(start, soldier.transform.position) > 1);
 
 		Transform eye = Game.At("Eye");
