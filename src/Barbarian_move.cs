@@ -175,9 +175,9 @@ public class barbarian_move : MonoBehaviour {
 			Vector3 dist_Fire = transform.position - FireWall_pos;
 		
 				// && binds tighter than ||, so standing within 2 units of the fire position causes
-				// damage even when the player is not attacking.
+				// damage even when the player is not attacking, though not while dying.
 				if(dead_count==0&&attacking !=false && obstacle != false && dist.magnitude < 1.5
-				   || !(dist_Fire.magnitude >= 2.0))
+				   || dead_count==0&&!(dist_Fire.magnitude >= 2.0))
 				{
 					damage_count = 1;
 				

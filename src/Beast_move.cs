@@ -161,10 +161,9 @@ public class beast_move : MonoBehaviour {
 			if(!(dist_Fire.magnitude >= 2.0))
 				Debug.Log("dist_Fire.magnitude < 2.0");
 			
-			// As with the boss, && groups first, so fire proximity alone triggers a hit even on a
-			// dead monster.
+			// && groups first, so fire proximity alone triggers a hit on a living monster.
 			if(Random.Range(0,100)>50&&power>0&&dead_count==0&&attacking !=false && obstacle != false && dist.magnitude < 2.0
-			   || !(dist_Fire.magnitude >= 2.0))
+			   || dead_count==0&&!(dist_Fire.magnitude >= 2.0))
 			{
 				audio.clip = hitSound;
 				audio.Play();

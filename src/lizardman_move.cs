@@ -306,7 +306,7 @@ public class lizardman_move : MonoBehaviour
 			
 			Vector3		dist_Fire = transform.position - player_fire_pos;
 			
-			if ( dead_count == 0 && ( attacking != false && dist_vec.magnitude < 2.5 ) || dist_Fire.magnitude < 2.5f )
+			if ( dead_count == 0 && ( attacking != false && dist_vec.magnitude < 2.5 || dist_Fire.magnitude < 2.5f ) )
 			{
 				damage_count		= 1;
 				

@@ -157,7 +157,7 @@ public class udknight_move : MonoBehaviour {
 		{
 			attack_count--;
 	
-			if ( attack_count == 180 )
+			if ( attack_count == 80 )
 			{
 				audio.clip = attackSound;
 				audio.Play();
@@ -191,8 +191,8 @@ public class udknight_move : MonoBehaviour {
 		Vector3 fire_distance = transform.position - temp_fire_pos_now;
 		
 		// && binds tighter than ||, so being within 2 units of the hero's fire position hits the
-		// boss on its own, even mid-attack or while dying.
-		if (Random.Range(0,100) > 50 && dead_count == 0 && attack_count <= 50 && temp_attacking != false && temp_obstacle != false && distance.magnitude < 1.5f || fire_distance.magnitude < 2.0f)
+		// boss on its own, even mid-attack, though not while dying.
+		if (Random.Range(0,100) > 50 && dead_count == 0 && attack_count <= 50 && temp_attacking != false && temp_obstacle != false && distance.magnitude < 1.5f || dead_count == 0 && fire_distance.magnitude < 2.0f)
 		{
 			damage_count = 1;
 
