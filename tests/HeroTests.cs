@@ -69,54 +69,43 @@ public class HeroTests {
 		}
 	}
 
-	[Fact]
-	public void TouchPadsWalkTurnCastBlockStrikeAndLeave() {
+	// The left pads walk and turn, the right ones cast, block and strike, the corner leaves: by
+	// touch, or on the desktop by mouse.
+	static void WorkThePads(bool mouse) {
 		foreach(int hero in heroes) {
-			Game.Start(desktop: false, hero: hero);
+			Game.Start(desktop: mouse, hero: hero);
 			GameObject me = Game.Hero;
-			Tap(60, 400, 20);
+			Tap(60, 400, 20, mouse: mouse);
 			float z = me.transform.position.z;
 			Assert.True(z > 1);
-			Tap(60, 300, 10);
+			Tap(60, 300, 10, mouse: mouse);
 			Assert.True(me.transform.position.z < z - 0.5f);
-			Tap(20, 360, 10);
+			Tap(20, 360, 10, mouse: mouse);
 			Assert.InRange(me.transform.eulerAngles.y, 300f, 359f);
 
 			GameInfo.has_scroll = true;
 			int health = Program.Health;
-			Tap(60, 500);
+			Tap(60, 500, mouse: mouse);
 			Assert.True(FireOn(me));
 			Assert.Equal(health - 10, Program.Health);
-			Tap(900, 500);
+			Tap(900, 500, mouse: mouse);
 			Assert.True(Protecting);
-			Tap(900, 360);
+			// The adventurer's strike pad sits higher under the mouse than under a touch.
+			Tap(900, mouse && hero == 0 ? 420 : 360, mouse: mouse);
 			Assert.True(Attacking);
-			Tap(30, 600);
+			Tap(30, 600, mouse: mouse);
 			Assert.Equal("TitleScene", Application.loadedLevelName);
 		}
 	}
 
 	[Fact]
-	public void OnTheDesktopTheMouseWorksThePads() {
-		foreach(int hero in heroes) {
-			Game.Start(hero: hero);
-			GameObject me = Game.Hero;
-			Tap(60, 400, 20, mouse: true);
-			Assert.True(me.transform.position.z > 1);
-			Tap(20, 360, 10, mouse: true);
-			Assert.InRange(me.transform.eulerAngles.y, 300f, 359f);
+	public void TouchPadsWalkTurnCastBlockStrikeAndLeave() {
+		WorkThePads(false);
+	}
 
-			GameInfo.has_scroll = true;
-			int health = Program.Health;
-			Tap(60, 500, mouse: true);
-			Assert.True(FireOn(me));
-			Assert.Equal(health - 10, Program.Health);
-			// The adventurer's strike pad sits higher under the mouse than under a touch.
-			Tap(900, hero == 0 ? 420 : 360, mouse: true);
-			Assert.True(Attacking);
-			Tap(30, 600, mouse: true);
-			Assert.Equal("TitleScene", Application.loadedLevelName);
-		}
+	[Fact]
+	public void OnTheDesktopTheMouseWorksThePads() {
+		WorkThePads(true);
 	}
 
 	[Fact]
