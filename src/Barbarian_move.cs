@@ -68,7 +68,7 @@ public class barbarian_move : MonoBehaviour {
 		
 			// About 2 frames in 1000 start a pause of 120 to 299 frames while not already stopped;
 			// a dead player forces a pause every frame.
-			if((tmpScene==0)||(Random.Range(0,1000)>997&&!stop ==true)){
+			if((tmpScene==0)||(Random.Range(0,1000)>997&&!stop)){
 				stop = true;
 				stop_time = Random.Range(0,180)+120;
 				animation.CrossFade("idle");
@@ -90,13 +90,13 @@ public class barbarian_move : MonoBehaviour {
 			
 			// Wander turn: rot ranges over -2..2 times rotatationSpeed, e.g. ±400 degrees per
 			// second at 200, applied on about 69% of frames.
-			if(power>=0&&Random.Range(0,100)>30&&!(dist.magnitude <= 2.0)&&!stop&&!barb_attacking){
+			if(power>=0&&Random.Range(0,100)>30&&dist.magnitude > 2.0&&!stop&&!barb_attacking){
 				float rot = Random.Range(-20.0F,20.0F)/10 * rotatationSpeed;
 				
 				transform.Rotate(0, rot * Time.deltaTime, 0);
 			}
 			
-			if(power>=0&&Random.Range(0,100)>30&&!(dist.magnitude <= 2.0)&&!stop&&!barb_attacking){
+			if(power>=0&&Random.Range(0,100)>30&&dist.magnitude > 2.0&&!stop&&!barb_attacking){
 				Vector3 targetPosition = player.transform.position;
 				targetPosition.y = transform.position.y;
 				
@@ -177,7 +177,7 @@ public class barbarian_move : MonoBehaviour {
 				// && binds tighter than ||, so standing within 2 units of the fire position causes
 				// damage even when the player is not attacking, though not while dying.
 				if(dead_count==0&&attacking !=false && obstacle != false && dist.magnitude < 1.5
-				   || dead_count==0&&!(dist_Fire.magnitude >= 2.0))
+				   || dead_count==0&&dist_Fire.magnitude < 2.0)
 				{
 					damage_count = 1;
 				
@@ -204,7 +204,7 @@ public class barbarian_move : MonoBehaviour {
 					
 					// Fire damage scales with closeness: at 0.5 units it removes 1.5, truncated by
 					// the int cast.
-					if(!(dist_Fire.magnitude >= 2.0))
+					if(dist_Fire.magnitude < 2.0)
 					power = (int)(power - (2-dist_Fire.magnitude));
 				
 					if(power < 0) power = 0;

@@ -83,13 +83,13 @@ public class beast_move : MonoBehaviour {
 		
 		}
 			
-			if(stop ==false&&Random.Range(0,100)>30&&dead_count==0&&!(target_dis <= 1.0)){
+			if(stop ==false&&Random.Range(0,100)>30&&dead_count==0&&target_dis > 1.0){
 				float rot = Random.Range(-20.0F,20.0F)/10 * rotatationSpeed;
 				
 				transform.Rotate(0, rot * Time.deltaTime, 0);
 			}
 			
-			if(stop ==false&&Random.Range(0,100)>70&&dead_count==0&&!(dist.magnitude <= 1.0)){
+			if(stop ==false&&Random.Range(0,100)>70&&dead_count==0&&dist.magnitude > 1.0){
 				Vector3 targetPosition = player.transform.position;
 				targetPosition.y = transform.position.y;
 				
@@ -105,7 +105,7 @@ public class beast_move : MonoBehaviour {
 		       		controller.SimpleMove(forward*randomSpeed);
 			
 			//attack here
-			if(stop ==false&&Random.Range(0,100)>50&&dead_count==0&&attack_count==0&&(!(dist.magnitude >= 2.5)) ){
+			if(stop ==false&&Random.Range(0,100)>50&&dead_count==0&&attack_count==0&&dist.magnitude < 2.5){
 				audio.clip = attackSound;
 				audio.Play();
 				attack_count = 200;
@@ -158,12 +158,12 @@ public class beast_move : MonoBehaviour {
 		
 			Vector3 dist_Fire = transform.position - FireWall_pos;
 		
-			if(!(dist_Fire.magnitude >= 2.0))
+			if(dist_Fire.magnitude < 2.0)
 				Debug.Log("dist_Fire.magnitude < 2.0");
 			
 			// && groups first, so fire proximity alone triggers a hit on a living monster.
 			if(Random.Range(0,100)>50&&power>0&&dead_count==0&&attacking !=false && obstacle != false && dist.magnitude < 2.0
-			   || dead_count==0&&!(dist_Fire.magnitude >= 2.0))
+			   || dead_count==0&&dist_Fire.magnitude < 2.0)
 			{
 				audio.clip = hitSound;
 				audio.Play();
@@ -185,7 +185,7 @@ public class beast_move : MonoBehaviour {
 				else
 					power = (int)(power - (1*PlayerMoveScript_female.health/50.0F));
 				
-				if(!(dist_Fire.magnitude >= 2.0))
+				if(dist_Fire.magnitude < 2.0)
 					power = (int)(power - (2-dist_Fire.magnitude));
 				
 				if(power < 0) power = 0;

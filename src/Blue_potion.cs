@@ -27,9 +27,7 @@ public class blue_potion : MonoBehaviour {
 		
 		// Within 1 unit the potion adds 1 health per frame and hides itself below ground only once
 		// health reaches 100.
-		if(dist.magnitude >= 1.0){
-		}
-		else
+		if(dist.magnitude < 1.0)
 		{
 			if(GameInfo.char_sel==0){
 				PlayerMoveScript.health++;

@@ -28,7 +28,7 @@ public class blue_scroll : MonoBehaviour {
 		
 		// Pickup happens only once per game: has_scroll blocks further pickups even after the
 		// counter runs out.
-		if((scroll_count==0&&!GameInfo.has_scroll)&&!(dist.magnitude >= 1.5))
+		if((scroll_count==0&&!GameInfo.has_scroll)&&dist.magnitude < 1.5)
 		{
 			scroll_count = 300;
 			GameInfo.has_scroll = true;

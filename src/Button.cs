@@ -35,9 +35,7 @@ public class button : MonoBehaviour {
 		target = player.transform;
 		dist = transform.position - target.position;
 		
-		if(dist.magnitude >= 1.0){
-		}
-		else
+		if(dist.magnitude < 1.0)
 		{
 			Debug.Log("button pushed");
 			

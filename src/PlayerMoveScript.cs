@@ -225,7 +225,7 @@ public class PlayerMoveScript : MonoBehaviour {
 	 	  	// Pad zones are tested against raw mouse or touch pixels with y measured from the
 	 	  	// screen bottom, so each band is an offset from h; h_delta from Start shifts every pad
 	 	  	// up on screens taller than 320 pixels.
-	 	  	if(!(touch.x <= 30) && !(touch.x >= 90) && !(touch.y <= h-200 - h_delta*3) && !(touch.y >= h - 120 - h_delta*3))
+	 	  	if(touch.x > 30 && touch.x < 90 && touch.y > h-200 - h_delta*3 && touch.y < h - 120 - h_delta*3)
 	 	  	{
 	   	  		move = true;
 	   	  		// Speed is the distance above the lower pad edge divided by 10; with h=480 and
@@ -235,7 +235,7 @@ public class PlayerMoveScript : MonoBehaviour {
                 animation.CrossFade("run");
                 idle_count = 0;
 	 	  	}
-	   	  	if(!(touch.x <= 30) && !(touch.x >= 90) && !(touch.y <= h-260 - h_delta*3) && !(touch.y >= h - 200 - h_delta*3))
+	   	  	if(touch.x > 30 && touch.x < 90 && touch.y > h-260 - h_delta*3 && touch.y < h - 200 - h_delta*3)
 	 	  	{
 	   	  		move = true;
 	   	  		spd = (touch.y - h + 200 + h_delta*3)/10;
@@ -243,7 +243,7 @@ public class PlayerMoveScript : MonoBehaviour {
                 idle_count = 0;
 	 	  	}
 	   	  	
-	   	  	if(!(touch.x <= 0) && !(touch.x >= 50) && !(touch.y <= h-230 - h_delta*3) && !(touch.y >= h-150 - h_delta*3))
+	   	  	if(touch.x > 0 && touch.x < 50 && touch.y > h-230 - h_delta*3 && touch.y < h-150 - h_delta*3)
 	 	  	{
 	   	  		isrun = true;
 	   	  		// Turn rate is the signed offset from x=60 as a fraction of 60; at x=30 it is
@@ -253,14 +253,14 @@ public class PlayerMoveScript : MonoBehaviour {
                 animation.CrossFade("run");
                 idle_count = 0;
 	 	  	}
-	   	  	if(!(touch.x <= 70) && !(touch.x >= 140) && !(touch.y <= h-230 - h_delta*3) && !(touch.y >= h-150 - h_delta*3))
+	   	  	if(touch.x > 70 && touch.x < 140 && touch.y > h-230 - h_delta*3 && touch.y < h-150 - h_delta*3)
 	 	  	{
 	   	  		isrun = true;
 	   	  		rot = (touch.x - 60)/60 * rotatationSpeed;
                 animation.CrossFade("run");
 	 	  	}		      
 
-	   	  	if(!(touch.x <= 10) && !(touch.x >= 110) && !(touch.y <= h-120 - h_delta*2) && !(touch.y >= h-40 - h_delta*2))
+	   	  	if(touch.x > 10 && touch.x < 110 && touch.y > h-120 - h_delta*2 && touch.y < h-40 - h_delta*2)
 	 	  	{
                 // As with the left shift key and the touch button, casting costs 10 health.
                 if(GameInfo.has_scroll && !fire_on)
@@ -275,7 +275,7 @@ public class PlayerMoveScript : MonoBehaviour {
                   }
                 }  
 	 	  	}else
-	   	  	if(!(touch.x <= w - 110) && !(touch.x >= w-10) && !(touch.y <= h-120 - h_delta*2) && !(touch.y >= h-40 - h_delta*2))
+	   	  	if(touch.x > w - 110 && touch.x < w-10 && touch.y > h-120 - h_delta*2 && touch.y < h-40 - h_delta*2)
 	 	  	{
                 attack_mode = 4; 
                 attack = true;
@@ -284,7 +284,7 @@ public class PlayerMoveScript : MonoBehaviour {
                 protect = true;
                 protecting = true;
             }else
-	   	  	if(!(touch.x <= w - 110) && !(touch.x >= w-10) && !(touch.y <= h-260 + 100 - h_delta*3) && !(touch.y >= h-200 + 100 - h_delta*3))
+	   	  	if(touch.x > w - 110 && touch.x < w-10 && touch.y > h-260 + 100 - h_delta*3 && touch.y < h-200 + 100 - h_delta*3)
 	 	  	{
 	 	  		// Mode 4 is the shield block, so an attack button moves off it to the first sword
 	 	  		// strike but keeps any other mode picked by the letter keys.
@@ -295,7 +295,7 @@ public class PlayerMoveScript : MonoBehaviour {
 	 	  	}
 
             // The top-left 69x69 pixel corner goes back to the title scene.
-            if(!(touch.x >= 69) && !(touch.y <= h - 69))
+            if(touch.x < 69 && touch.y > h - 69)
                 Application.LoadLevel("TitleScene");
                  		  	
 	   	  }
@@ -331,14 +331,14 @@ public class PlayerMoveScript : MonoBehaviour {
           {
             touch = t.position;
 
-	   	  	if(!(touch.x <= 30) && !(touch.x >= 90) && !(touch.y <= h-200 - h_delta*3) && !(touch.y >= h - 120 - h_delta*3))
+	   	  	if(touch.x > 30 && touch.x < 90 && touch.y > h-200 - h_delta*3 && touch.y < h - 120 - h_delta*3)
 	 	  	{
 	 	  		move = true;
 	   	  		spd = (touch.y - h + 200 + h_delta*3)/10;
                 animation.CrossFade("run");
                 idle_count = 0;
 	 	  	}
-	   	  	if(!(touch.x <= 30) && !(touch.x >= 90) && !(touch.y <= h-260 - h_delta*3) && !(touch.y >= h - 200 - h_delta*3))
+	   	  	if(touch.x > 30 && touch.x < 90 && touch.y > h-260 - h_delta*3 && touch.y < h - 200 - h_delta*3)
 	 	  	{
 	 	  		move = true;
 	   	  		spd = (touch.y - h + 200 + h_delta*3)/10;
@@ -346,14 +346,14 @@ public class PlayerMoveScript : MonoBehaviour {
                 idle_count = 0;
 	 	  	}
 	   	  	
-	   	  	if(!(touch.x <= 0) && !(touch.x >= 50) && !(touch.y <= h-230 - h_delta*3) && !(touch.y >= h-150 - h_delta*3))
+	   	  	if(touch.x > 0 && touch.x < 50 && touch.y > h-230 - h_delta*3 && touch.y < h-150 - h_delta*3)
 	 	  	{
                 isrun = true;
 	   	  		rot = (touch.x - 60)/60 * rotatationSpeed;
                 animation.CrossFade("run");
                 idle_count = 0;
 	 	  	}
-	   	  	if(!(touch.x <= 70) && !(touch.x >= 140) && !(touch.y <= h-230 - h_delta*3) && !(touch.y >= h-150 - h_delta*3))
+	   	  	if(touch.x > 70 && touch.x < 140 && touch.y > h-230 - h_delta*3 && touch.y < h-150 - h_delta*3)
 	 	  	{
 	   	  		isrun = true;
 	   	  		rot = (touch.x - 60)/60 * rotatationSpeed;
@@ -365,7 +365,7 @@ public class PlayerMoveScript : MonoBehaviour {
 	   	  	if(t.phase == TouchPhase.Began)
 	   	  	{
 
-               if(!(touch.x <= 10) && !(touch.x >= 110) && !(touch.y <= h-130 - h_delta*2) && !(touch.y >= h-50 - h_delta*2))
+               if(touch.x > 10 && touch.x < 110 && touch.y > h-130 - h_delta*2 && touch.y < h-50 - h_delta*2)
                {
                  if(GameInfo.has_scroll && !fire_on)
                  {
@@ -379,7 +379,7 @@ public class PlayerMoveScript : MonoBehaviour {
                    }
                  }
                }else
-               if(!(touch.x <= w - 110) && !(touch.x >= w-10) && !(touch.y <= h-120 - h_delta*2) && !(touch.y >= h-40 - h_delta*2))
+               if(touch.x > w - 110 && touch.x < w-10 && touch.y > h-120 - h_delta*2 && touch.y < h-40 - h_delta*2)
                {
                  attack_mode = 4; 
                  attack = true;
@@ -388,7 +388,7 @@ public class PlayerMoveScript : MonoBehaviour {
                  protect = true;
                  protecting = true;
                }else
-               if(!(touch.x <= w-110) && !(touch.x >= w-10) && !(touch.y <= h-230 - h_delta*3) && !(touch.y >= h-150 - h_delta*3))
+               if(touch.x > w-110 && touch.x < w-10 && touch.y > h-230 - h_delta*3 && touch.y < h-150 - h_delta*3)
                {
                  if(attack_mode == 4) attack_mode = 0; 
                  attack = true;
@@ -396,7 +396,7 @@ public class PlayerMoveScript : MonoBehaviour {
                  attacking = true;              
                }
 
-               if(!(touch.x >= 69) && !(touch.y <= h - 69))
+               if(touch.x < 69 && touch.y > h - 69)
                  Application.LoadLevel("TitleScene");
 
 	   	  	}

@@ -299,7 +299,7 @@ public class PlayerMoveScript_female : MonoBehaviour {
                             idle_count = -60;
                         }
                         // The 69 x 69 px top-left corner returns to the title scene.
-                        if(!(pos.x >= 69 || pos.y <= screenheight - 69)) Application.LoadLevel("TitleScene");
+                        if(pos.x < 69 && pos.y > screenheight - 69) Application.LoadLevel("TitleScene");
                         //右サイド判定コード_End_______________________
                     }
                     if(Input.GetKey(KeyCode.RightShift)){
@@ -377,7 +377,7 @@ public class PlayerMoveScript_female : MonoBehaviour {
                                 attacking = true;
                                 idle_count = -60;
                             }
-                            if(!(pos.x >= 69 || pos.y <= screenheight - 69)) Application.LoadLevel("TitleScene");
+                            if(pos.x < 69 && pos.y > screenheight - 69) Application.LoadLevel("TitleScene");
                         }
                     }
                 } 
