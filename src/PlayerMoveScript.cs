@@ -171,19 +171,16 @@ public class PlayerMoveScript : MonoBehaviour {
        	   // including input and death handling.
        	   if(transform.position.z <  -50) return;
        	   if(transform.position.z <  -45) GameInfo.dungeon_back = false;
-           float t1 = 7.8f;
            Vector3 t2 = transform.position;
-           t2.x = t1;
+           t2.x = 7.8f;
            transform.position = t2;
            
-           t1 = 2.2f;
            t2 = transform.position;
-           t2.y = t1;
+           t2.y = 2.2f;
            transform.position = t2;
 
-           t1 = -48.6f;
            t2 = transform.position;
-           t2.z = t1;
+           t2.z = -48.6f;
            transform.position = t2;
 	   }
 
@@ -514,10 +511,9 @@ public class PlayerMoveScript : MonoBehaviour {
        }
 
 
-       GameObject fire = null;
        // The fireball object is found by name every frame and is used with no null check, so a
        // scene without "Fire1" throws here.
-       fire = GameObject.Find("Fire1");
+       GameObject fire = GameObject.Find("Fire1");
 
        if(fire_on)
        {

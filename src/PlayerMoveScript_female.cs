@@ -170,9 +170,8 @@ public class PlayerMoveScript_female : MonoBehaviour {
     	int screenheight = Screen.height;
 
         if(GameInfo.char_sel != 1) {
-            float pos_y = -100;
             pos = transform.position;
-            pos.y = pos_y;
+            pos.y = -100;
             transform.position = pos;
         } else {
             // The action flags start cleared on a frame with no key or button held. The keys set
@@ -188,17 +187,14 @@ public class PlayerMoveScript_female : MonoBehaviour {
                 // While dungeon_back is set, the body is pinned at (7.8, 2.2, -48.6). That z lies
                 // inside -50..-45, so the flag clears on the next frame's check.
                 if(transform.position.z >= -50) if(transform.position.z <= -45) GameInfo.dungeon_back = false;
-                float pos_x = 7.8f;
                 pos = transform.position;
-                pos.x = pos_x;
+                pos.x = 7.8f;
                 transform.position = pos;
-                float pos_y = 2.2f;
                 pos = transform.position;
-                pos.y = pos_y;
+                pos.y = 2.2f;
                 transform.position = pos;
-                float pos_z = -48.6f;
                 pos = transform.position;
-                pos.z = pos_z;
+                pos.z = -48.6f;
                 transform.position = pos;
             }
             GameInfo.screen_red = false;
@@ -479,15 +475,14 @@ public class PlayerMoveScript_female : MonoBehaviour {
 
 
             // 火魔法_Start_____________________________
-            GameObject fire = null;
             // A scene object named Fire1 must exist, since it is moved every frame.
-            fire = GameObject.Find("Fire1");
+            GameObject fire = GameObject.Find("Fire1");
             if(fire_on) {
                 if(fire_count < 3) fire.transform.position = fire_pos;
                 else {
                     // The fire starts 4 units behind fire_pos at count 3, passes it at count 5,
                     // and is 190 units out at count 100. The spell lasts 101 frames.
-                    fire.transform.position = fire_pos + fire_forward * (float)(fire_count-5) * 2;
+                    fire.transform.position = fire_pos + fire_forward * (fire_count-5) * 2;
                     // Keeps the last flight position after the spell ends.
                     fire_pos_now = fire.transform.position;
                 }
@@ -498,9 +493,8 @@ public class PlayerMoveScript_female : MonoBehaviour {
                 }
             }else{
                 // Hidden under the floor while idle.
-                float pos_y = -100;
                 pos = fire.transform.position;
-                pos.y = pos_y;
+                pos.y = -100;
                 fire.transform.position = pos;       
             }
             // 火魔法_End_______________________________

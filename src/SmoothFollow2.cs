@@ -80,7 +80,7 @@ public class SmoothFollow2 : MonoBehaviour {
 		    		// Clicks inside the 150 px side strips are ignored, leaving the pads alone.
 		    		// Screen height 640 with a click at y 470 gives dh = 1. Touch divides by 100
 		    		// instead.
-		    		dh = ((float)sy - (float)Screen.height/2) / 150;
+		    		dh = (sy - (float)Screen.height/2) / 150;
 		    	}
 		    }
 		}else{
@@ -89,7 +89,7 @@ public class SmoothFollow2 : MonoBehaviour {
 		    foreach(Touch touch in touches){                    // 配列の数だけforで回す
 		        pos = touch.position;                           // タッチの介入箇所を受け取る
 		    	if(pos.x > 150 && pos.x < Screen.width - 150){
-		    		dh = ((float)pos.y - (float)Screen.height/2) / 100;
+		    		dh = (pos.y - (float)Screen.height/2) / 100;
 		    	}
 		    }
 		}	
@@ -149,42 +149,35 @@ public class SmoothFollow2 : MonoBehaviour {
 
         // For the first 30 frames the camera sits at height 8, and while dying at height 2.
         if(start_time>0){
-    		float theight = 8.0f;
     		Vector3 tpos = this.transform.position;
-			tpos.y = theight;
+			tpos.y = 8.0f;
 			this.transform.position = tpos;
 			this.transform.LookAt(target.position);
         }else if(die_time>0){
-        	float theight = 2;
     		Vector3 tpos = this.transform.position;
-			tpos.y = theight;
+			tpos.y = 2;
 			this.transform.position = tpos;
 			this.transform.LookAt(target.position);
         }
         else{
-        	GameObject male = null;
-        	male = GameObject.Find("Werewolf_H_anims_split");
-            Vector3 ret = new Vector3();
-            ret = this.transform.position - male.transform.position;
+        	GameObject male = GameObject.Find("Werewolf_H_anims_split");
+            Vector3 ret = this.transform.position - male.transform.position;
             
             if(cam_stop){
 	    		Vector3 tpos = this.transform.position;
 				tpos.y = wantedHeight + 0.2f;
 				this.transform.position = tpos;
 			}else if(ret.y < 1.8 && (ret.x * ret.x + ret.z * ret.z) < 0.5){	
-	    		float theight = male.transform.position.y + 3;
 	    		Vector3 tpos = this.transform.position;
-				tpos.y = theight;
+				tpos.y = male.transform.position.y + 3;
 				this.transform.position = tpos;
 			}else if(relativeHeight.y < 1.8 && (relativeHeight.x * relativeHeight.x + relativeHeight.z * relativeHeight.z) < 0.5){	
-	    		float theight = target.position.y + 2;
 	    		Vector3 tpos = this.transform.position;
-				tpos.y = theight;
+				tpos.y = target.position.y + 2;
 				this.transform.position = tpos;
 	    	}else{
-	    		float theight = currentHeight;
 	    		Vector3 tpos = this.transform.position;
-				tpos.y = theight;
+				tpos.y = currentHeight;
 				this.transform.position = tpos;
 	    	}
 			if(GameInfo.stage==3 && lizardman_move.dist > 1 && lizardman_move.dist < 15){

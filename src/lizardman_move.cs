@@ -134,9 +134,7 @@ public class lizardman_move : MonoBehaviour
 				}
 			}
 			
-			GameObject	lfire						= null;
-			
-			lfire									= GameObject.Find( "Fire2_Liz" );
+			GameObject	lfire						= GameObject.Find( "Fire2_Liz" );
 		
 		    float speed1							= Time.deltaTime * 100;
 		    

@@ -46,10 +46,9 @@ public class udknight_move : MonoBehaviour {
 		// Before stage 2 the boss is parked at y = -100 and runs no other logic.
 		if (  GameInfo.stage < 2 )
 		{
-			float temp_ypos = -100;
 			Vector3 temp_position = transform.position;
 			
-			temp_position.y = temp_ypos;
+			temp_position.y = -100;
 			transform.position = temp_position;
 
 			return;
