@@ -38,7 +38,7 @@ public class barbarian_move : MonoBehaviour {
 	
 	void  Update (){
 		Vector3 dist;
-		int tmpScene;
+		int char_power;
 		
 		// Below stage 2 the boss is parked at y = -100 every frame, so it stays out of play until
 		// then.
@@ -52,8 +52,8 @@ public class barbarian_move : MonoBehaviour {
 		{
 		
 			// PlayerMoveScript.cs에 power가 0이면(죽었으면..)
-			if(GameInfo.char_sel==0) tmpScene = PlayerMoveScript.power;
-			else tmpScene = PlayerMoveScript_female.power;
+			if(GameInfo.char_sel==0) char_power = PlayerMoveScript.power;
+			else char_power = PlayerMoveScript_female.power;
 		
 			stage_loading = false;			
 			
@@ -68,7 +68,7 @@ public class barbarian_move : MonoBehaviour {
 		
 			// About 2 frames in 1000 start a pause of 120 to 299 frames while not already stopped;
 			// a dead player forces a pause every frame.
-			if((tmpScene==0)||(Random.Range(0,1000)>997&&!stop)){
+			if((char_power==0)||(Random.Range(0,1000)>997&&!stop)){
 				stop = true;
 				stop_time = Random.Range(0,180)+120;
 				animation.CrossFade("idle");
@@ -159,20 +159,20 @@ public class barbarian_move : MonoBehaviour {
 			//damaged here
 			bool attacking=false;
 			bool obstacle=false;
-			Vector3 FireWall_pos = Vector3.zero;
+			Vector3 player_fire_pos = Vector3.zero;
 			
 			if(GameInfo.char_sel==0){
 				attacking = PlayerMoveScript.attacking;
 				obstacle = PlayerMoveScript.obstacle;
-				FireWall_pos = PlayerMoveScript.fire_pos_now;	
+				player_fire_pos = PlayerMoveScript.fire_pos_now;	
 			}
 			else{
 				attacking = PlayerMoveScript_female.attacking;
 				obstacle = PlayerMoveScript_female.obstacle;
-				FireWall_pos = PlayerMoveScript_female.fire_pos_now;
+				player_fire_pos = PlayerMoveScript_female.fire_pos_now;
 			}		
 		
-			Vector3 dist_Fire = transform.position - FireWall_pos;
+			Vector3 dist_Fire = transform.position - player_fire_pos;
 		
 				// && binds tighter than ||, so standing within 2 units of the fire position causes
 				// damage even when the player is not attacking, though not while dying.
@@ -260,7 +260,7 @@ public class barbarian_move : MonoBehaviour {
 				
 					// Only a living player at stage 2 advances; otherwise the high score is saved
 					// and the ending loads.
-					if((tmpScene>0)&&GameInfo.stage==2)
+					if((char_power>0)&&GameInfo.stage==2)
 					{
 						GameInfo.NextStage();
 					}

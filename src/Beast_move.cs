@@ -49,16 +49,16 @@ public class beast_move : MonoBehaviour {
 		dist = transform.position - player.transform.position;
 		target_dis = dist.magnitude;
 
-		int tmpScene = 0;
+		int char_power = 0;
 		if(GameInfo.char_sel==0)
-			tmpScene = PlayerMoveScript.power;
+			char_power = PlayerMoveScript.power;
 		else
-			tmpScene = PlayerMoveScript_female.power;
+			char_power = PlayerMoveScript_female.power;
 
 		// Idle/roar and run/walk choices are skipped while dead or attacking.
 		if(power>0&&dead_count==0&&attack_count==0)
 		{
-			if(tmpScene==0||(Random.Range(0,1000)>996 && stop ==false)){
+			if(char_power==0||(Random.Range(0,1000)>996 && stop ==false)){
 				stop = true;
 				// Pauses last 60 to 149 frames and roar at their start and end.
 				stop_time = Random.Range(0,90)+60;
@@ -143,20 +143,20 @@ public class beast_move : MonoBehaviour {
 			//damaged here
 			bool attacking=false;
 			bool obstacle=false;
-			Vector3 FireWall_pos = Vector3.zero;
+			Vector3 player_fire_pos = Vector3.zero;
 			
 			if(GameInfo.char_sel==0){
 				attacking = PlayerMoveScript.attacking;
 				obstacle = PlayerMoveScript.obstacle;
-				FireWall_pos = PlayerMoveScript.fire_pos_now;	
+				player_fire_pos = PlayerMoveScript.fire_pos_now;	
 			}
 			else{
 				attacking = PlayerMoveScript_female.attacking;
 				obstacle = PlayerMoveScript_female.obstacle;
-				FireWall_pos = PlayerMoveScript_female.fire_pos_now;
+				player_fire_pos = PlayerMoveScript_female.fire_pos_now;
 			}		
 		
-			Vector3 dist_Fire = transform.position - FireWall_pos;
+			Vector3 dist_Fire = transform.position - player_fire_pos;
 		
 			if(dist_Fire.magnitude < 2.0)
 				Debug.Log("dist_Fire.magnitude < 2.0");
@@ -251,7 +251,7 @@ public class beast_move : MonoBehaviour {
 					stage_loading = true;
 					// A living player on stage 1 advances; otherwise only the high score is
 					// updated and no scene loads.
-					if(tmpScene>0 && GameInfo.stage==1)
+					if(char_power>0 && GameInfo.stage==1)
 						GameInfo.NextStage();
 					else if(GameInfo.score>GameInfo.hi_score)
 					{

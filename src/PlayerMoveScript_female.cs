@@ -157,8 +157,8 @@ public class PlayerMoveScript_female : MonoBehaviour {
     // Playerを動かす
     void Update () {
     	// Does nothing but park the body at y = -100 unless character 1 is selected.
-    	bool forward  = false;
-    	bool backward = false; 
+    	bool turning = false;
+    	bool walking = false; 
 		
 		Vector3 pos;
 		
@@ -239,19 +239,19 @@ public class PlayerMoveScript_female : MonoBehaviour {
                         // 210 - 3h. For height 640 and h 30 that is 340, giving my from -6 to 6
                         // across 280..400.
                         if(pos.x > 30 && pos.x < 90 && pos.y > screenheight - 210 - h_delta * 3 && pos.y < screenheight - 130 - h_delta * 3){
-                            backward = true;
+                            walking = true;
                             my = (pos.y - screenheight + 210 + h_delta * 3) / 10;
                             animation.CrossFade("run");
                             idle_count = 0;
                         }
                         if(pos.x > 30 && pos.x < 90 && pos.y > screenheight - 270 - h_delta * 3 && pos.y < screenheight - 210 - h_delta * 3){
-                            backward = true;
+                            walking = true;
                             my = (pos.y - screenheight + 210 + h_delta * 3) / 10;
                             animation.CrossFade("run");
                             idle_count = 0;
                         }
                         if(pos.x > 0 && pos.x < 50 && pos.y > screenheight - 240 - h_delta * 3 && pos.y < screenheight - 160 - h_delta * 3){
-                            forward = true;
+                            turning = true;
                             // mx scales rotatationSpeed by distance from x = 60. With speed 200, x
                             // = 20 turns at -133 and x = 120 at 200 degrees per second.
                             mx = (pos.x - 60) / 60 * rotatationSpeed;
@@ -259,7 +259,7 @@ public class PlayerMoveScript_female : MonoBehaviour {
                             idle_count = 0;
                         }
                         if(pos.x > 70 && pos.x < 140 && pos.y > screenheight - 240 - h_delta * 3 && pos.y < screenheight - 160 - h_delta * 3){
-                            forward = true;
+                            turning = true;
                             mx = (pos.x - 60) / 60 * rotatationSpeed;
                             animation.CrossFade("run");
                             idle_count = 0;
@@ -322,25 +322,25 @@ public class PlayerMoveScript_female : MonoBehaviour {
                         pos = touch.position;                           // タッチの介入箇所を受け取る
 
                         if(pos.x > 30 && pos.x < 90 && pos.y > screenheight - 210 - h_delta * 3 && pos.y < screenheight - 130 - h_delta * 3){
-                            backward = true;
+                            walking = true;
                             my = (pos.y - screenheight + 210 + h_delta * 3) / 10;
                             animation.CrossFade("run");
                             idle_count = 0;
                         }
                         if(pos.x > 30 && pos.x < 90 && pos.y > screenheight - 270 - h_delta * 3 && pos.y < screenheight - 210 - h_delta * 3){
-                            backward = true;
+                            walking = true;
                             my = (pos.y - screenheight + 210 + h_delta * 3) / 10;
                             animation.CrossFade("run");
                             idle_count = 0;
                         }
                         if(pos.x > 0 && pos.x < 50 && pos.y > screenheight - 240 - h_delta * 3 && pos.y < screenheight - 160 - h_delta * 3){
-                            forward = true;
+                            turning = true;
                             mx = (pos.x - 60) / 60 * rotatationSpeed;
                             animation.CrossFade("run");
                             idle_count = 0;
                         }
                         if(pos.x > 70 && pos.x < 140 && pos.y > screenheight - 240 - h_delta * 3 && pos.y < screenheight - 160 - h_delta * 3){
-                            forward = true;
+                            turning = true;
                             mx = (pos.x - 60) / 60 * rotatationSpeed;
                             animation.CrossFade("run");
                             idle_count = 0;
@@ -421,7 +421,7 @@ public class PlayerMoveScript_female : MonoBehaviour {
                     attacking = false;
                     protect = false;
                     protecting = false;
-                    forward = true;
+                    turning = true;
                     speed = 3;
                     animation.CrossFade("run");
                 }
@@ -430,14 +430,14 @@ public class PlayerMoveScript_female : MonoBehaviour {
                     attacking = false;
                     protect = false;
                     protecting = false;
-                    backward = true;
+                    walking = true;
                     speed = 3;
                     animation.CrossFade("run");
                 }
             }
 
             // 停止用モーション
-            if(!forward && !backward && !die && (die_time == 0 || die_time > 150)){
+            if(!turning && !walking && !die && (die_time == 0 || die_time > 150)){
                 idle_count++;
                 if(idle_count > idle_count_max){
                     animation.CrossFade("idle");
@@ -458,7 +458,7 @@ public class PlayerMoveScript_female : MonoBehaviour {
                 animation.wrapMode = WrapMode.Once;
                 animation.Play ( getAttackString(attack_mode) );
                 attacking = true;
-                if(forward || backward) animation[ getAttackString(attack_mode) ].weight = 0.6f;
+                if(turning || walking) animation[ getAttackString(attack_mode) ].weight = 0.6f;
                 else animation[ getAttackString(attack_mode) ].weight = 1.0f;
             }
             
@@ -567,18 +567,18 @@ public class PlayerMoveScript_female : MonoBehaviour {
     string getAttackString( int mode ){
         // Modes 0 and 3 share a clip. Mode 4 is blocking, so blocking runs through the attack
         // path. Unknown modes fall back to swordStrike1.
-        string tmp = null;
+        string mot = null;
         switch(mode){
-            case  0: tmp = "swordStrike3"; break;
-            case  1: tmp = "swordStrike1"; break;
-            case  2: tmp = "swordStrike2"; break;
-            case  3: tmp = "swordStrike3"; break;
-            case  4: tmp = "swordBlocking"; break;
-            case  5: tmp = "swordStrike4"; break;
-            case  6: tmp = "swordStance"; break;
-            default: tmp  = "swordStrike1"; break;
+            case  0: mot = "swordStrike3"; break;
+            case  1: mot = "swordStrike1"; break;
+            case  2: mot = "swordStrike2"; break;
+            case  3: mot = "swordStrike3"; break;
+            case  4: mot = "swordBlocking"; break;
+            case  5: mot = "swordStrike4"; break;
+            case  6: mot = "swordStance"; break;
+            default: mot = "swordStrike1"; break;
         }
-        return tmp;
+        return mot;
     }
     
     // ポーション

@@ -160,16 +160,16 @@ public class SmoothFollow2 : MonoBehaviour {
 			this.transform.LookAt(target.position);
         }
         else{
-        	GameObject male = GameObject.Find("Werewolf_H_anims_split");
-            Vector3 ret = this.transform.position - male.transform.position;
+        	GameObject werewolf = GameObject.Find("Werewolf_H_anims_split");
+            Vector3 relativeWerewolf = this.transform.position - werewolf.transform.position;
             
             if(cam_stop){
 	    		Vector3 tpos = this.transform.position;
 				tpos.y = wantedHeight + 0.2f;
 				this.transform.position = tpos;
-			}else if(ret.y < 1.8 && (ret.x * ret.x + ret.z * ret.z) < 0.5){	
+			}else if(relativeWerewolf.y < 1.8 && (relativeWerewolf.x * relativeWerewolf.x + relativeWerewolf.z * relativeWerewolf.z) < 0.5){	
 	    		Vector3 tpos = this.transform.position;
-				tpos.y = male.transform.position.y + 3;
+				tpos.y = werewolf.transform.position.y + 3;
 				this.transform.position = tpos;
 			}else if(relativeHeight.y < 1.8 && (relativeHeight.x * relativeHeight.x + relativeHeight.z * relativeHeight.z) < 0.5){	
 	    		Vector3 tpos = this.transform.position;
